@@ -18,6 +18,7 @@ namespace ImageEditor.Tests
     public static class Gui
     {
         private static BlockingCollection<Action> _work = new BlockingCollection<Action>();
+        private static System.Collections.Generic.List<System.Windows.Forms.Timer> _timers = new System.Collections.Generic.List<System.Windows.Forms.Timer>();
 
         static Gui()
         {
@@ -39,7 +40,7 @@ namespace ImageEditor.Tests
                     catch (Exception e) { error = e; }
                     finally { CloseAll(); done.Set(); }
                 });
-                if (!done.Wait(TimeSpan.FromMinutes(2))) throw new TimeoutException("UI test hung");
+                if (!done.Wait(TimeSpan.FromSeconds(60))) throw new TimeoutException("UI test hung");
             }
             if (error != null) throw new Exception("UI test failed", error);
         }
@@ -52,9 +53,10 @@ namespace ImageEditor.Tests
             return dir + Path.DirectorySeparatorChar;
         }
 
-        public static ImageEditor Start(string folder, string imageFile = "")
+        public static ImageEditor Start(string folder, string imageFile = "", Action<ImageEditor> setup = null)
         {
             ImageEditor ed = new ImageEditor();
+            if (setup != null) setup(ed);
             ed.LangFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "language", "de", "imageeditor.ini");
             ed.PresetPath = folder + "presets" + Path.DirectorySeparatorChar;
             ed.HistoryPath = folder + "history" + Path.DirectorySeparatorChar;
@@ -92,19 +94,51 @@ namespace ImageEditor.Tests
         }
 
         // The next dialog of type T that opens is handed to answer, which sets it and closes it.
-        public static void OnDialog<T>(Action<T> answer) where T : Form
+        public static void OnDialog<T>(Action<T> answer, Func<T, bool> match = null) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            _timers.Add(timer);
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible && (match == null || match(d)));
                 if (dlg == null) return;
                 timer.Stop();
                 timer.Dispose();
                 answer(dlg);
             };
             timer.Start();
+        }
+
+        // Answers the next open-file dialog with a file.
+        public static void OnFileDialog(string file)
+        {
+            OnDialog<Form>(d =>
+            {
+                All(d).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                All(d).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            }, d => d.GetType().Name == "DialogForm");
+        }
+
+        // Sets a numeric field of a dialog.
+        public static void Set(Form dlg, string field, decimal value)
+        {
+            Get<NumericUpDown>(dlg, field).Value = value;
+        }
+
+        // Presses the mouse at one canvas point, moves to another and releases.
+        public static void Drag(Control c, Point from, Point to)
+        {
+            Mouse(c, "OnMouseDown", from);
+            Mouse(c, "OnMouseMove", to);
+            Mouse(c, "OnMouseUp", to);
+            Pump();
+        }
+
+        private static void Mouse(Control c, string method, Point p)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
         }
 
         // Clicks the button of a dialog that gives the DialogResult.
@@ -151,6 +185,10 @@ namespace ImageEditor.Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f is ImageEditor) f.Close();
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
             Pump();
+            // Answers that no dialog asked for must not reach the next test.
+            foreach (System.Windows.Forms.Timer t in _timers) t.Dispose();
+            _timers.Clear();
+            Clipboard.Clear();
         }
     }
 }
