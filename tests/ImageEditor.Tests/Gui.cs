@@ -89,7 +89,10 @@ namespace ImageEditor.Tests
 
         public static void Click(Form f, string item)
         {
-            Get<ToolStripItem>(f, item).PerformClick();
+            ToolStripItem i = Get<ToolStripItem>(f, item);
+            // A split button's own part raises ButtonClick.
+            if (i is ToolStripSplitButton) ((ToolStripSplitButton)i).PerformButtonClick();
+            else i.PerformClick();
             Pump();
         }
 
@@ -124,6 +127,13 @@ namespace ImageEditor.Tests
         public static void Set(Form dlg, string field, decimal value)
         {
             Get<NumericUpDown>(dlg, field).Value = value;
+        }
+
+        // Clicks a tool button and gives the document's image box for the mouse.
+        public static Control Choose(Form ed, ImageViewer.Viewer v, string tool)
+        {
+            Click(ed, tool);
+            return v.imageBox;
         }
 
         // Presses the mouse at one canvas point, moves to another and releases.
