@@ -17,7 +17,7 @@ namespace MyDialogs
         public cForm()
         {
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
@@ -80,8 +80,13 @@ namespace MyDialogs
                 Button b = new Button();
                 b.Text = lg.GetMessages("_" + results[i].ToString().ToLowerInvariant());
                 b.DialogResult = results[i];
+                b.TabIndex = i;
                 buttonPanel.Controls.Add(b);
-                if (i == 0) AcceptButton = b;
+                if (i == 0)
+                {
+                    AcceptButton = b;
+                    ActiveControl = b;
+                }
                 if (results[i] == DialogResult.Cancel || results.Length == 1) CancelButton = b;
             }
         }

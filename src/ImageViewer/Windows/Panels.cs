@@ -19,7 +19,7 @@ namespace ImageViewer.Windows
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
             ShowInTaskbar = false;
             Font = new Font("Arial", 8.25F);
-            ClientSize = new Size(250, 150);
+            ClientSize = new Size(270, 150);
             WindowInterface.ViewerChanged += OnViewerChanged;
         }
 
@@ -103,7 +103,7 @@ namespace ImageViewer.Windows
             name.AutoCheck = false;
             visible.SetBounds(122, 8 + row * 28, 65, 22);
             visible.Text = Lg.GetMessages("_visible");
-            locked.SetBounds(188, 8 + row * 28, 60, 22);
+            locked.SetBounds(188, 8 + row * 28, 78, 22);
             locked.Text = Lg.GetMessages("_locked");
             name.Click += delegate { Act(row, item => ActiveViewer.SelectLayer(item.LayerIndex)); };
             visible.CheckedChanged += delegate { Act(row, item => item.Visible = visible.Checked); };

@@ -26,7 +26,8 @@ namespace Imaging.SDK.Controls
             if (_checked)
             {
                 // A light highlight and frame over the button part, as a checked button shows.
-                Rectangle r = new Rectangle(ButtonBounds.Location, ButtonBounds.Size - new Size(1, 1));
+                // The button part starts at the item's left edge.
+                Rectangle r = new Rectangle(Point.Empty, ButtonBounds.Size - new Size(1, 1));
                 using (Brush b = new SolidBrush(Color.FromArgb(80, SystemColors.Highlight)))
                     e.Graphics.FillRectangle(b, r);
                 e.Graphics.DrawRectangle(SystemPens.Highlight, r);

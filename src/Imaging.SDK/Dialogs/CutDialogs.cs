@@ -57,7 +57,12 @@ namespace Imaging.SDK.Dialogs
 
         private Rectangle Area
         {
-            get { return new Rectangle((int)_left.Value, (int)_top.Value, (int)_width.Value, (int)_height.Value); }
+            get
+            {
+                // The area never reaches past the image.
+                return Rectangle.Intersect(new Rectangle((int)_left.Value, (int)_top.Value, (int)_width.Value, (int)_height.Value),
+                    new Rectangle(0, 0, Element.Image.Width, Element.Image.Height));
+            }
         }
 
         private void SetArea(Rectangle r)

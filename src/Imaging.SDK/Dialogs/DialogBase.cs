@@ -28,7 +28,7 @@ namespace Imaging.SDK.Dialogs
         public DialogBase()
         {
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
@@ -94,12 +94,12 @@ namespace Imaging.SDK.Dialogs
                 l.SetBounds(12, _rowY + 3, 130, 18);
                 _labels.Add(l);
                 Controls.Add(l);
-                control.SetBounds(148, _rowY, control is CheckBox || control is RadioButton ? 150 : 110, control.Height);
+                control.SetBounds(148, _rowY, 200, control.Height);
                 _fields[key] = control;
             }
             else
             {
-                control.SetBounds(12, _rowY, 286, control.Height);
+                control.SetBounds(12, _rowY, 336, control.Height);
             }
             Controls.Add(control);
             _rowY += Math.Max(28, control.Height + 6);
@@ -164,7 +164,7 @@ namespace Imaging.SDK.Dialogs
             }
             LoadPreset();
             int fieldsHeight = _rowY + 8;
-            int width = 310;
+            int width = 360;
             if (_element != null || ShowsPreview)
             {
                 preview.SetBounds(width, 12, 300, 300);
