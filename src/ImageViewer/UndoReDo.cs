@@ -48,7 +48,6 @@ namespace ImageViewer
 
         private static Dictionary<int, History> _histories = new Dictionary<int, History>();
         private static int _current = 0;
-        private static int _filecounter = 0;
 
         private static History Slot(int slot)
         {
@@ -216,7 +215,7 @@ namespace ImageViewer
             if (img == null) return null;
             string dir = WindowInterface.HistoryPath;
             Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, "h" + (++_filecounter) + "_" + Guid.NewGuid().ToString("N") + ".png");
+            string file = Path.Combine(dir, Guid.NewGuid().ToString("N") + ".png");
             using (FileStream fs = File.Create(file)) img.Save(fs, ImageFormat.Png);
             return file;
         }

@@ -143,6 +143,7 @@ namespace Imaging.SDK.Dialogs
         {
             _import.Visible = _savemode == SaveAsMode.FromImportable;
             string folder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+            if (!Directory.Exists(folder)) folder = Directory.GetCurrentDirectory();
             if (StateFile != null && File.Exists(StateFile))
             {
                 Hashtable ht = ImageUtilities.Utils.ReadFile(StateFile);
