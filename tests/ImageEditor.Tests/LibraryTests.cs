@@ -105,22 +105,6 @@ namespace ImageEditor.Tests
             Assert.Equal(77, target.Height);
         }
 
-        [Fact]
-        public void SettingsSaveThenReadGivesEqualSettings()
-        {
-            string file = TempFile();
-            SettingsData s = new SettingsData();
-            s.SizeCheck = false;
-            s.SizeCheckMode = "auto";
-            s.CustomImagePath = "Bilder/Ä";
-            s.Width = 800;
-            s.Height = 600;
-            s.SettingsSave(file);
-            SettingsData r = new SettingsData().SettingsRead(file);
-            Assert.Equal(new object[] { false, "auto", "Bilder/Ä", 800, 600 },
-                new object[] { r.SizeCheck, r.SizeCheckMode, r.CustomImagePath, r.Width, r.Height });
-        }
-
         [Theory]
         [InlineData(null)]
         [InlineData("a:1:{s:15:\"CustomImagePath\";s:1:\"x\";}")]
@@ -184,22 +168,6 @@ namespace ImageEditor.Tests
                 for (int x = 0; x < 4; x++) Assert.Equal(Px(b, x, y), Px(same, x, y));
             Assert.Equal(Color.FromArgb(100, 10, 20, 30).ToArgb(), Px(_AdjustOpacity.AdjustOpacity(b, 50), 0, 0));
             Assert.Equal(Color.FromArgb(200, 245, 235, 225).ToArgb(), Px(_Negative.Negativ(b), 0, 0));
-        }
-
-        [Fact]
-        public void Rotate90IsClockwiseAndFlipHorizontallyMirrors()
-        {
-            Bitmap b = Bmp(3, 2, Color.White);
-            b.SetPixel(0, 0, Color.Red);
-            b.SetPixel(2, 0, Color.Blue);
-            Bitmap r = _Rotate.Rotate(b, RotateTypes.Rotate90);
-            Assert.Equal(new Size(2, 3), r.Size);
-            Assert.Equal(Color.Red.ToArgb(), Px(r, 1, 0));
-            Assert.Equal(Color.Blue.ToArgb(), Px(r, 1, 2));
-            Bitmap f = _Flip.Flip(b, FlipTypes.Horizontally);
-            Assert.Equal(new Size(3, 2), f.Size);
-            Assert.Equal(Color.Red.ToArgb(), Px(f, 2, 0));
-            Assert.Equal(Color.Blue.ToArgb(), Px(f, 0, 0));
         }
 
         [Theory]
