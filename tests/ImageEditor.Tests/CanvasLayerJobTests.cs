@@ -12,11 +12,9 @@ namespace ImageEditor.Tests
         // A 100x60 document with a 20x10 second layer at (5,5), selected.
         private static Viewer TwoLayers(ImageEditor ed, string dir)
         {
-            Gui.OnFileDialog(Gui.SaveImage(dir, Gui.Solid(100, 60, Color.Red), "base.png"));
-            Gui.Click(ed, "openToolStripMenuItem");
+            Viewer v = Gui.Open(ed, dir, Gui.Solid(100, 60, Color.Red), "base.png");
             Gui.OnFileDialog(Gui.SaveImage(dir, Gui.Solid(20, 10, Color.Blue), "small.png"));
             Gui.Click(ed, "newimagelayerToolStripMenuItem");
-            Viewer v = (Viewer)ed.ActiveMdiChild;
             Gui.Drag(Gui.Choose(ed, v, "toolStripSplitButton1"), new Point(1, 1), new Point(6, 6));
             return v;
         }

@@ -9,13 +9,6 @@ namespace ImageEditor.Tests
 {
     public class EditJobTests
     {
-        private static Viewer Open(ImageEditor ed, string dir, Bitmap b, string name)
-        {
-            Gui.OnFileDialog(Gui.SaveImage(dir, b, name));
-            Gui.Click(ed, "openToolStripMenuItem");
-            return (Viewer)ed.ActiveMdiChild;
-        }
-
         [Fact]
         public void UndoAndRedoEveryKindOfChange()
         {
@@ -23,7 +16,7 @@ namespace ImageEditor.Tests
             {
                 string dir = Gui.NewFolder();
                 ImageEditor ed = Gui.Start(dir);
-                Viewer v = Open(ed, dir, Gui.Solid(40, 20, Color.Red), "a.png");
+                Viewer v = Gui.Open(ed, dir, Gui.Solid(40, 20, Color.Red), "a.png");
                 ToolStripItem undo = Gui.Get<ToolStripItem>(ed, "toolStripButton1");
                 Assert.False(undo.Enabled);
                 Gui.Click(ed, "negativeToolStripMenuItem");
@@ -57,7 +50,7 @@ namespace ImageEditor.Tests
                 Assert.Equal(new Size(40, 30), v.GetCanvas());
                 Assert.False(Gui.Get<ToolStripItem>(ed, "toolStripButton2").Enabled);
                 // The buttons follow the active document.
-                Open(ed, dir, Gui.Solid(10, 10, Color.Red), "c.png");
+                Gui.Open(ed, dir, Gui.Solid(10, 10, Color.Red), "c.png");
                 Assert.False(undo.Enabled);
                 Gui.Click(ed, "win1ToolStripMenuItem");
                 Assert.True(undo.Enabled);
@@ -71,7 +64,7 @@ namespace ImageEditor.Tests
             {
                 string dir = Gui.NewFolder();
                 ImageEditor ed = Gui.Start(dir);
-                Viewer v = Open(ed, dir, Gui.Solid(1500, 1000, Color.Red), "big.png");
+                Viewer v = Gui.Open(ed, dir, Gui.Solid(1500, 1000, Color.Red), "big.png");
                 Gui.Click(ed, "zoomToolStripMenuItem1");
                 Assert.Equal(105, v.GetZoom());
                 v.SetZoom(198);
@@ -95,7 +88,7 @@ namespace ImageEditor.Tests
             {
                 string dir = Gui.NewFolder();
                 ImageEditor ed = Gui.Start(dir);
-                Viewer v = Open(ed, dir, Gui.Solid(100, 80, Color.Red), "a.png");
+                Viewer v = Gui.Open(ed, dir, Gui.Solid(100, 80, Color.Red), "a.png");
                 Gui.Click(ed, "toolStripButton12");
                 Gui.Drag(v.imageBox, new Point(10, 10), new Point(50, 40));
                 Assert.Equal(new Rectangle(10, 10, 40, 30), v.SelectBox);
@@ -120,7 +113,7 @@ namespace ImageEditor.Tests
             {
                 string dir = Gui.NewFolder();
                 ImageEditor ed = Gui.Start(dir);
-                Viewer v = Open(ed, dir, Gui.Solid(20, 20, Color.Red), "a.png");
+                Viewer v = Gui.Open(ed, dir, Gui.Solid(20, 20, Color.Red), "a.png");
                 string layer = Gui.SaveImage(dir, Gui.Solid(5, 5, Color.Blue), "l.png");
                 for (int i = 0; i < 3; i++)
                 {

@@ -116,9 +116,7 @@ namespace ImageEditor.Tests
         // A document of 60x40 with a red layer and a hidden blue one, and a green one at (10,5).
         private static Viewer ThreeLayers(ImageEditor ed, string dir)
         {
-            Gui.OnFileDialog(Gui.SaveImage(dir, Gui.Solid(60, 40, Color.Red), "base.png"));
-            Gui.Click(ed, "openToolStripMenuItem");
-            Viewer v = Gui.Get<Viewer[]>(ed, "Viewers")[0];
+            Viewer v = Gui.Open(ed, dir, Gui.Solid(60, 40, Color.Red), "base.png");
             v.AddLayer(Gui.Solid(60, 40, Color.Blue), "blue");
             v.GetAllLayers()[1].Visible = false;
             v.AddLayer(Gui.Solid(20, 10, Color.Lime), "green");

@@ -123,6 +123,14 @@ namespace ImageEditor.Tests
             }, d => d.GetType().Name == "DialogForm");
         }
 
+        // Opens an image through File > open; gives its document.
+        public static ImageViewer.Viewer Open(Form ed, string dir, Bitmap b, string name)
+        {
+            OnFileDialog(SaveImage(dir, b, name));
+            Click(ed, "openToolStripMenuItem");
+            return (ImageViewer.Viewer)ed.ActiveMdiChild;
+        }
+
         // Sets a numeric field of a dialog.
         public static void Set(Form dlg, string field, decimal value)
         {

@@ -14,9 +14,7 @@ namespace ImageEditor.Tests
         {
             Bitmap b = Gui.Solid(4, 2, Color.Blue);
             b.SetPixel(0, 0, Color.Red);
-            Gui.OnFileDialog(Gui.SaveImage(dir, b, "a.png"));
-            Gui.Click(ed, "openToolStripMenuItem");
-            return (Viewer)ed.ActiveMdiChild;
+            return Gui.Open(ed, dir, b, "a.png");
         }
 
         private static Color Pixel(Viewer v, int x, int y)
@@ -126,9 +124,7 @@ namespace ImageEditor.Tests
                 ImageEditor ed = Gui.Start(dir);
                 Bitmap b = Gui.Solid(200, 100, Color.White);
                 using (Graphics g = Graphics.FromImage(b)) g.FillRectangle(Brushes.Red, 20, 10, 150, 70);
-                Gui.OnFileDialog(Gui.SaveImage(dir, b, "frame.png"));
-                Gui.Click(ed, "openToolStripMenuItem");
-                Viewer v = (Viewer)ed.ActiveMdiChild;
+                Viewer v = Gui.Open(ed, dir, b, "frame.png");
                 Dialog<CropDialog>(ed, "standardformatsToolStripMenuItem", d => Gui.Get<ComboBox>(d, "_ratio").SelectedIndex = 0);
                 Assert.Equal(new Size(100, 100), v.GetSelectedImage().Size);
                 Gui.Click(ed, "undoToolStripMenuItem");

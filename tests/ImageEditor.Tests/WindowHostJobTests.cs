@@ -12,13 +12,6 @@ namespace ImageEditor.Tests
 {
     public class WindowHostJobTests
     {
-        private static Viewer Open(ImageEditor ed, string dir, string name)
-        {
-            Gui.OnFileDialog(Gui.SaveImage(dir, Gui.Solid(50, 40, Color.Red), name));
-            Gui.Click(ed, "openToolStripMenuItem");
-            return (Viewer)ed.ActiveMdiChild;
-        }
-
         [Fact]
         public void DocumentsArrangeAndSwitchByMenuAndTab()
         {
@@ -26,8 +19,8 @@ namespace ImageEditor.Tests
             {
                 string dir = Gui.NewFolder();
                 ImageEditor ed = Gui.Start(dir);
-                Viewer a = Open(ed, dir, "a.png");
-                Viewer b = Open(ed, dir, "b.png");
+                Viewer a = Gui.Open(ed, dir, Gui.Solid(50, 40, Color.Red), "a.png");
+                Viewer b = Gui.Open(ed, dir, Gui.Solid(50, 40, Color.Red), "b.png");
                 Gui.Click(ed, "tilehorToolStripMenuItem");
                 Assert.Equal(a.Top, b.Top);
                 Assert.NotEqual(a.Left, b.Left);
@@ -51,7 +44,7 @@ namespace ImageEditor.Tests
             {
                 string dir = Gui.NewFolder();
                 ImageEditor ed = Gui.Start(dir);
-                Viewer v = Open(ed, dir, "a.png");
+                Viewer v = Gui.Open(ed, dir, Gui.Solid(50, 40, Color.Red), "a.png");
                 v.AddLayer(Gui.Solid(10, 10, Color.Blue), "blue");
                 Gui.Click(ed, "layerControlToolStripMenuItem");
                 Gui.Click(ed, "infoControlToolStripMenuItem");
