@@ -44,9 +44,13 @@ namespace Imaging.SDK.Dialogs
             _width = AddNumber("_width", 1, 20000, 1, 0);
             _height = AddNumber("_height", 1, 20000, 1, 0);
             preview.MouseDown += (s, e) => _dragStart = ToImage(e.Location);
-            preview.MouseMove += (s, e) => { if (e.Button == MouseButtons.Left) SetArea(Rectangle.FromLTRB(
-                Math.Min(_dragStart.X, ToImage(e.Location).X), Math.Min(_dragStart.Y, ToImage(e.Location).Y),
-                Math.Max(_dragStart.X, ToImage(e.Location).X), Math.Max(_dragStart.Y, ToImage(e.Location).Y))); };
+            preview.MouseMove += (s, e) =>
+            {
+                if (e.Button != MouseButtons.Left) return;
+                Point p = ToImage(e.Location);
+                SetArea(Rectangle.FromLTRB(Math.Min(_dragStart.X, p.X), Math.Min(_dragStart.Y, p.Y),
+                    Math.Max(_dragStart.X, p.X), Math.Max(_dragStart.Y, p.Y)));
+            };
         }
 
         protected override void OnLoad(EventArgs e)
