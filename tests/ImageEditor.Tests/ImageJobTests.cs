@@ -108,6 +108,9 @@ namespace ImageEditor.Tests
                 Gui.Click(ed, "opacityToolStripMenuItem");
                 Assert.Equal(102, preview);
                 Assert.Equal(255, Pixel(v, 0, 0).A);
+                // OK with the slider untouched keeps the layer as it was.
+                Dialog<AdjustOpacity>(ed, "opacityToolStripMenuItem", d => { });
+                Assert.Equal(Color.Red.ToArgb(), Pixel(v, 0, 0).ToArgb());
                 Dialog<AdjustOpacity>(ed, "opacityToolStripMenuItem", d => Gui.Get<TrackBar>(d, "_opacity").Value = 50);
                 Assert.Equal(127, Pixel(v, 0, 0).A);
                 Gui.Click(ed, "undoToolStripMenuItem");

@@ -223,7 +223,8 @@ namespace Imaging.SDK.Dialogs
     }
 
     /// <summary>
-    /// Opacity slider from 0 to 100; the caller previews through OpacityChanged.
+    /// Opacity slider from 0 to 100; the caller previews through OpacityChanged, raised once when
+    /// the dialog loads too, so that the layer holds a preview copy even if the slider stays.
     /// </summary>
     public class AdjustOpacity : DialogBase
     {
@@ -246,6 +247,12 @@ namespace Imaging.SDK.Dialogs
                 _value.Text = _opacity.Value + " %";
                 if (OpacityChanged != null) OpacityChanged(this, _opacity.Value);
             };
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (OpacityChanged != null) OpacityChanged(this, _opacity.Value);
         }
     }
 }
