@@ -75,6 +75,7 @@ namespace ImageEditor.Tests
                 // Resize: dragging the lower-right corner scales the layer.
                 Gui.Drag(Gui.Choose(ed, v, "toolStripButton11"), new Point(25, 15), new Point(45, 25));
                 Assert.Equal(new Size(40, 20), v.GetSelectedImage().Size);
+                Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)v.GetSelectedImage()).GetPixel(39, 19).ToArgb());
                 Gui.Click(ed, "undoToolStripMenuItem");
                 Assert.Equal(new Size(20, 10), v.GetSelectedImage().Size);
                 // A locked layer neither moves nor scales.

@@ -78,8 +78,9 @@ namespace ImageEditor.Tests
                 Assert.Equal(Color.White.ToArgb(), Pixel(v, 0, 0).ToArgb());
                 Dialog<Imaging.SDK.Dialogs.Rotate>(ed, "rotatemanuellToolStripMenuItem", d => Gui.Set(d, "_angle", 90));
                 Assert.Equal(new Size(2, 4), v.GetSelectedImage().Size);
-                Dialog<ImageSizeEdit>(ed, "imagesizeToolStripMenuItem", d => { Gui.Get<CheckBox>(d, "_keepratio").Checked = false; Gui.Set(d, "_width", 8); });
+                Dialog<ImageSizeEdit>(ed, "imagesizeToolStripMenuItem", d => { Gui.Get<CheckBox>(d, "_keepratio").Checked = false; Gui.Set(d, "_width", 8); Gui.Get<ComboBox>(d, "_mode").SelectedIndex = 3; });
                 Assert.Equal(new Size(8, 4), v.GetSelectedImage().Size);
+                Assert.Equal(Color.White.ToArgb(), Pixel(v, 7, 3).ToArgb());
                 // Cancel changes nothing; the other layer never changed; undo goes back step by step.
                 Gui.OnDialog<AdjustGamma>(d => { Gui.Set(d, "_gamma", 3); Gui.Press(d, DialogResult.Cancel); });
                 Gui.Click(ed, "gammaToolStripMenuItem");

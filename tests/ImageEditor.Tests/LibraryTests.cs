@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
@@ -212,6 +213,30 @@ namespace ImageEditor.Tests
             rs.Width = w;
             rs.Height = h;
             Assert.Equal(new Size(ew, eh), rs.DoAction(Bmp(40, 20, Color.Red)).Size);
+        }
+
+        [Fact]
+        public void ResizeKeepsTheModeTheEdgesAndTheAlpha()
+        {
+            Bitmap b = Bmp(40, 30, Color.Red);
+            using (Graphics g = Graphics.FromImage(b)) g.FillRectangle(Brushes.Blue, 20, 0, 20, 30);
+            Resize rs = new Resize();
+            rs.Width = 100;
+            rs.Height = 25;
+            rs.InterpolationMode = InterpolationMode.NearestNeighbor;
+            Bitmap r = rs.DoAction(b);
+            for (int y = 0; y < 25; y++)
+                for (int x = 0; x < 100; x++) Assert.Equal((x < 50 ? Color.Red : Color.Blue).ToArgb(), Px(r, x, y));
+            // Smooth modes keep an opaque border opaque and a translucent image's alpha as it was.
+            rs.Width = 80;
+            rs.Height = 60;
+            rs.InterpolationMode = InterpolationMode.Bicubic;
+            r = rs.DoAction(b);
+            Assert.Equal(Color.Red.ToArgb(), Px(r, 0, 0));
+            Assert.Equal(Color.Blue.ToArgb(), Px(r, 79, 59));
+            r = rs.DoAction(Bmp(40, 30, Color.FromArgb(128, 0, 200, 0)));
+            Assert.Equal(128, r.GetPixel(0, 0).A);
+            Assert.Equal(128, r.GetPixel(40, 30).A);
         }
 
         [Fact]

@@ -60,14 +60,17 @@ namespace Imaging.SDK.Actions
             if (_aspectratio == AspectRatio.Landscape) h = (int)Math.Round((double)img.Height * w / img.Width);
             if (_aspectratio == AspectRatio.Portrait) w = (int)Math.Round((double)img.Width * h / img.Height);
             Bitmap result = new Bitmap(Math.Max(1, w), Math.Max(1, h), PixelFormat.Format32bppArgb);
+            // The image is drawn with its edge pixels repeated in a margin that lies outside the
+            // result, so that no mode fades the border into transparency; the filter widens as
+            // the image shrinks, and so does the margin.
+            int m = (int)Math.Ceiling(Math.Max(1.0, Math.Max((double)img.Width / result.Width, (double)img.Height / result.Height))) + 2;
+            float sx = (float)result.Width / img.Width, sy = (float)result.Height / img.Height;
+            using (Bitmap padded = Pixels.Pad(img, m))
             using (Graphics g = Graphics.FromImage(result))
-            using (ImageAttributes ia = new ImageAttributes())
             {
-                // Mirrored edges keep the border pixels from fading into transparency.
-                ia.SetWrapMode(WrapMode.TileFlipXY);
                 g.InterpolationMode = _interpolationmode;
                 g.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                g.DrawImage(img, new Rectangle(0, 0, result.Width, result.Height), 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, ia);
+                g.DrawImage(padded, new RectangleF(-m * sx, -m * sy, padded.Width * sx, padded.Height * sy));
             }
             return result;
         }

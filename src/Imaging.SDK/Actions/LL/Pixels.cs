@@ -66,6 +66,20 @@ namespace Imaging.SDK.Actions.LL
             return (299 * ((p >> 16) & 255) + 587 * ((p >> 8) & 255) + 114 * (p & 255)) / 1000;
         }
 
+        // Rand aus m wiederholten Randpixeln auf jeder Seite
+        public static Bitmap Pad(Bitmap src, int m)
+        {
+            int[] s = Read(src);
+            int w = src.Width + 2 * m, h = src.Height + 2 * m;
+            int[] d = new int[w * h];
+            for (int y = 0; y < h; y++)
+            {
+                int sy = Math.Min(src.Height - 1, Math.Max(0, y - m));
+                for (int x = 0; x < w; x++) d[y * w + x] = s[sy * src.Width + Math.Min(src.Width - 1, Math.Max(0, x - m))];
+            }
+            return Write(d, w, h);
+        }
+
         // Ausschnitt kopieren; Bereiche außerhalb der Quelle bleiben transparent
         public static Bitmap Copy(Bitmap src, Rectangle area)
         {
