@@ -1825,7 +1825,9 @@ namespace ImageEditor
                         ResizeImg.Height = PrgSettings.Height;
                         ResizeImg.AspectRatio = AspectRatio.Portrait;
                     }
+                    Bitmap unresized = originalImage;
                     originalImage = ResizeImg.DoAction(originalImage);
+                    unresized.Dispose();
                 }
             }
             // Loading any image turns on save and import, even when the image only becomes an
@@ -2256,7 +2258,7 @@ namespace ImageEditor
         }
         /// <summary>
         /// Asks whether document idx should be saved. Returns true when closing may go on: the user
-        /// answered No, or answered Yes and the save dialog ended with OK or Cancel. Any other
+        /// answered No, or answered Yes and the save dialog ended with OK. Any other
         /// answer returns false and keeps the document open.
         /// </summary>
         private bool SaveController(int idx)
@@ -2271,9 +2273,8 @@ namespace ImageEditor
             {
                 Application.DoEvents();
                 DialogResult res1 = DoSave(idx);
-                // A Cancel from the save dialog still lets the close go ahead; only the prompt
-                // itself can stop it.
-                if ((res1 == DialogResult.Cancel) || (res1 == DialogResult.OK)) return true;
+                // A Cancel from the save dialog keeps the document open, as it was not saved.
+                if (res1 == DialogResult.OK) return true;
             }
             if (st.DialogResult == DialogResult.No)
             {
@@ -2291,16 +2292,8 @@ namespace ImageEditor
             
             if (sender.GetType() == typeof(ImageEditor))
             {
-                // The history directory is wiped and recreated on close as well as at load. Errors
-                // are swallowed, so a locked or missing directory does not block closing.
                 Ixvolio.Windows.WindowInterface.HistoryPath = _historypath;
                 Ixvolio.Windows.WindowInterface.PresetPath = _presetpath;
-                try
-                {
-                    Directory.Delete(_historypath, true);
-                    Directory.CreateDirectory(_historypath);
-                }
-                catch { }
                
                 // Panel positions are written to the preset directory on every close attempt, even
                 // one that is later cancelled. Load reads these files back to decide whether to
@@ -2352,11 +2345,19 @@ namespace ImageEditor
                         if (!cancel) res = true;
                     }
                 }
-                // The panels are closed only when the editor really closes, so a cancelled close
-                // leaves them open.
+                // The history directory is wiped and the panels are closed only when the editor
+                // really closes, so a cancelled close leaves the undo data and the panels. The
+                // history directory is also wiped at load. Errors are swallowed, so a locked or
+                // missing directory does not block closing.
                 e.Cancel = res;
                 if (!res)
                 {
+                    try
+                    {
+                        Directory.Delete(_historypath, true);
+                        Directory.CreateDirectory(_historypath);
+                    }
+                    catch { }
                     Ixvolio.Windows.WindowInterface.InfoPanelClose();
                     Ixvolio.Windows.WindowInterface.LayerPanelClose();
                 }
@@ -2547,7 +2548,7 @@ namespace ImageEditor
             {
                 // Cancellation is checked before anything else on each pass, so a job that
                 // finishes within the first 100 ms closes nothing and never opens the window.
-                if (waitTrait.CancellationPending)
+                if (((BackgroundWorker)sender).CancellationPending)
                 {
                     e.Cancel = true;
                     if (waitWindow != null)
@@ -2610,6 +2611,7 @@ namespace ImageEditor
             {
                 FinModifyJob(img1, ie.Image, "_gamma", true);
             }
+            frmGamma.Dispose();
         }
 
         private void saturationToolStripMenuItem_Click(object sender, EventArgs e)
@@ -2637,7 +2639,7 @@ namespace ImageEditor
             frmColor.ShowDialog();
             if (frmColor.DialogResult == DialogResult.OK)
             {
-                FinModifyJob(img1, ie.Image, "_saturation", true);
+                FinModifyJob(img1, ie.Image, "_colorslevels", true);
             }
             frmColor.Dispose();
         }
@@ -2775,7 +2777,7 @@ namespace ImageEditor
             RotateImg.ShowDialog();
             if (RotateImg.DialogResult == DialogResult.OK)
             {
-                FinModifyJob(img1, ie.Image, "_brightness-contrast", true);
+                FinModifyJob(img1, ie.Image, "_rotate_man", true);
             }
             RotateImg.Dispose();
         }
@@ -3840,7 +3842,7 @@ namespace ImageEditor
             im.LayerIndex = idx;
             Viewers[ActiveViewer].SetLayer(idx, iti);
             Viewers[ActiveViewer].LayerDraw();
-            Ixvolio.Windows.WindowInterface.HistoryHandler.SetHistory("_vertical_center", "ImageMoved", im);
+            Ixvolio.Windows.WindowInterface.HistoryHandler.SetHistory("_horizontal_center", "ImageMoved", im);
             toolStripSplitButton1_ButtonClick_1(null, null);
         }
 

@@ -176,6 +176,12 @@ namespace ImageEditor.Tests
                 v.Close();
                 Gui.Pump();
                 Assert.Same(v, viewers[0]);
+                // Yes, then Cancel in the save dialog: nothing was saved, so it stays open.
+                Gui.OnDialog<TriState>(d => Gui.Press(d, DialogResult.Yes));
+                Gui.OnDialog<SaveImage>(d => Gui.Press(d, DialogResult.Cancel));
+                v.Close();
+                Gui.Pump();
+                Assert.Same(v, viewers[0]);
                 Gui.OnDialog<TriState>(d => Gui.Press(d, DialogResult.No));
                 v.Close();
                 Gui.Pump();
@@ -186,6 +192,14 @@ namespace ImageEditor.Tests
                 Gui.Click(ed, "openToolStripMenuItem");
                 Gui.Click(ed, "negativeToolStripMenuItem");
                 Gui.Click(ed, "layerControlToolStripMenuItem");
+                // Exit cancelled at the prompts (the document's, then the editor's): the editor
+                // stays and its undo data too.
+                Gui.OnDialog<TriState>(d => { Gui.OnDialog<TriState>(d2 => Gui.Press(d2, DialogResult.Cancel), d2 => d2 != d); Gui.Press(d, DialogResult.Cancel); });
+                Gui.Click(ed, "exitToolStripMenuItem");
+                Assert.True(ed.Visible);
+                Gui.Click(ed, "undoToolStripMenuItem");
+                Assert.Equal(Color.Red.ToArgb(), ((Bitmap)viewers[0].GetSelectedImage()).GetPixel(1, 1).ToArgb());
+                Gui.Click(ed, "redoToolStripMenuItem");
                 Gui.OnDialog<TriState>(d => Gui.Press(d, DialogResult.Yes));
                 Gui.OnDialog<SaveImage>(d => { Gui.Get<TextBox>(d, "_file").Text = dir + "saved.png"; Gui.Press(d, DialogResult.OK); });
                 Gui.Click(ed, "exitToolStripMenuItem");

@@ -105,6 +105,7 @@ namespace ImageEditor.StandardDialogs
 						{
 							_checkdata.IsValid = false;
 						}
+						_cform.Dispose();
 					}
 					else
 					{
