@@ -10,11 +10,11 @@ using LangCtrl;
 namespace ImageEditor
 {
 	// Editor Modi
+	/// <summary>
+	/// Modes in which the editor can be opened.
+	/// </summary>
 	public enum ImageEditorModes
 	{
-		/// <summary>
-		/// Modes in which the editor can be opened.
-		/// </summary>
 		Standard,
 		ImagePoolEdit,
 		EyeCatcher

@@ -1,21 +1,21 @@
 namespace MyDialogs
 {
 	// Schaltflächen des Bestätigungsdialogs
+	/// <summary>
+	/// Buttons shown by the confirmation dialog.
+	/// </summary>
 	public enum ButtonSets
 	{
-		/// <summary>
-		/// Buttons shown by the confirmation dialog.
-		/// </summary>
 		YesNo,
 		OkCancel
 	}
 	
 	// Symbole des Bestätigungsdialogs
+	/// <summary>
+	/// Icons the confirmation dialog can show.
+	/// </summary>
 	public enum ConfirmIcons
 	{
-		/// <summary>
-		/// Icons the confirmation dialog can show.
-		/// </summary>
 		Warnung,
 		Info,
 		Question,
