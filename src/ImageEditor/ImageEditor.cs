@@ -72,7 +72,7 @@ namespace ImageEditor
         /// Number of document slots. The menu entries, tab buttons and several handlers are written
         /// out for exactly four.
         /// </summary>
-        private int ImageViewerMaxIndex = 4;
+        private int ImageViewerMaxCount = 4;
         /// <summary>
         /// Layer limit per document, checked before adding or pasting. CanvasAdjusted also stores
         /// only four positions.
@@ -1625,7 +1625,7 @@ namespace ImageEditor
             Ixvolio.Windows.WindowInterface.HistoryHandler.HistoryChanged +=
                 new UndoReDo.HistoryChangedHandler(HistoryHandler_HistoryChanged);
             // Every slot starts empty; NewViewerIndex and the close handler test slots for null.
-            Viewers = new Viewer[ImageViewerMaxIndex];
+            Viewers = new Viewer[ImageViewerMaxCount];
             for (int i = 0; i < Viewers.Length; i++)
             {
                 Viewers[i] = null;
@@ -1656,9 +1656,9 @@ namespace ImageEditor
             if (File.Exists(_presetpath + "\\layerCtrl.dat"))
             {
                 Hashtable ht = ImageUtilities.Utils.ReadFile(_presetpath + "\\layerCtrl.dat");
-                Ixvolio.Windows.winStateProperies WSP = (Ixvolio.Windows.winStateProperies)
+                Ixvolio.Windows.winStateProperies state = (Ixvolio.Windows.winStateProperies)
                     Imaging.SDK.Utils.HashtableToObject(ht, new Ixvolio.Windows.winStateProperies());
-                if (WSP.Visible)
+                if (state.Visible)
                 {
                     Ixvolio.Windows.WindowInterface.LayerControlOpen(this);
                 }
@@ -1666,9 +1666,9 @@ namespace ImageEditor
             if (File.Exists(_presetpath + "\\infoCtrl.dat"))
             {
                 Hashtable ht = ImageUtilities.Utils.ReadFile(_presetpath + "\\infoCtrl.dat");
-                Ixvolio.Windows.winStateProperies WSP = (Ixvolio.Windows.winStateProperies)
+                Ixvolio.Windows.winStateProperies state = (Ixvolio.Windows.winStateProperies)
                     Imaging.SDK.Utils.HashtableToObject(ht, new Ixvolio.Windows.winStateProperies());
-                if (WSP.Visible)
+                if (state.Visible)
                 {
                     Ixvolio.Windows.WindowInterface.InfoPanelOpen(this);
                 }
@@ -2272,9 +2272,8 @@ namespace ImageEditor
             if (st.DialogResult == DialogResult.Yes)
             {
                 Application.DoEvents();
-                DialogResult res1 = DoSave(idx);
                 // A Cancel from the save dialog keeps the document open, as it was not saved.
-                if (res1 == DialogResult.OK) return true;
+                if (DoSave(idx) == DialogResult.OK) return true;
             }
             if (st.DialogResult == DialogResult.No)
             {
@@ -2300,7 +2299,7 @@ namespace ImageEditor
                 // reopen the panels.
                 Ixvolio.Windows.WindowInterface.SaveDialogPosition(Ixvolio.Windows.WindowInterface.LayerPanel, "layerCtrl.dat");
                 Ixvolio.Windows.WindowInterface.SaveDialogPosition(Ixvolio.Windows.WindowInterface.InfoPanel, "infoCtrl.dat");
-                bool res = false;
+                bool cancel = false;
                 
 
                 // Every occupied slot is asked in turn. A refusal in one slot does not stop the
@@ -2309,10 +2308,9 @@ namespace ImageEditor
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(0))
                     {
-                        bool cancel = SaveController(0);
-                        if (!cancel)
+                        if (!SaveController(0))
                         {
-                            res = true;
+                            cancel = true;
                         }
                     }
 
@@ -2322,10 +2320,9 @@ namespace ImageEditor
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(1))
                     {
-                        bool cancel = SaveController(1);
-                        if (!cancel)
+                        if (!SaveController(1))
                         {
-                            res = true;
+                            cancel = true;
                         }
                     }
                 }
@@ -2333,24 +2330,22 @@ namespace ImageEditor
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(2))
                     {
-                        bool cancel = SaveController(2);
-                        if (!cancel) res = true;
+                        if (!SaveController(2)) cancel = true;
                     }
                 }
                 if (Viewers[3] != null)
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(3))
                     {
-                        bool cancel = SaveController(3);
-                        if (!cancel) res = true;
+                        if (!SaveController(3)) cancel = true;
                     }
                 }
                 // The history directory is wiped and the panels are closed only when the editor
                 // really closes, so a cancelled close leaves the undo data and the panels. The
                 // history directory is also wiped at load. Errors are swallowed, so a locked or
                 // missing directory does not block closing.
-                e.Cancel = res;
-                if (!res)
+                e.Cancel = cancel;
+                if (!cancel)
                 {
                     try
                     {
@@ -2366,15 +2361,13 @@ namespace ImageEditor
             {
                 // A Viewer closing on its own. Its slot index picks the menu entry and tab to
                 // hide. A refused save prompt sets e.Cancel and returns before anything is hidden.
-                Viewer VWR = (Viewer)sender;
-                bool cancel = true;
+                Viewer viewer = (Viewer)sender;
                 
-                if (VWR.MyIndex == 0)
+                if (viewer.MyIndex == 0)
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(0))
                     {
-                        cancel = SaveController(0);
-                        if (!cancel)
+                        if (!SaveController(0))
                         {
                             e.Cancel = true;
                             return;
@@ -2385,12 +2378,11 @@ namespace ImageEditor
                     toolStripButton5.Enabled = false;
                     toolStripButton5.Visible = false;
                 }
-                if (VWR.MyIndex == 1)
+                if (viewer.MyIndex == 1)
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(1))
                     {
-                        cancel = SaveController(1);
-                        if (!cancel)
+                        if (!SaveController(1))
                         {
                             e.Cancel = true;
                             return;
@@ -2401,12 +2393,11 @@ namespace ImageEditor
                     toolStripButton6.Enabled = false;
                     toolStripButton6.Visible = false;
                 }
-                if (VWR.MyIndex == 2)
+                if (viewer.MyIndex == 2)
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(2))
                     {
-                        cancel = SaveController(2);
-                        if (!cancel)
+                        if (!SaveController(2))
                         {
                             e.Cancel = true;
                             return;
@@ -2417,12 +2408,11 @@ namespace ImageEditor
                     toolStripButton7.Enabled = false;
                     toolStripButton7.Visible = false;
                 }
-                if (VWR.MyIndex == 3)
+                if (viewer.MyIndex == 3)
                 {
                     if (Ixvolio.Windows.WindowInterface.HistoryHandler.MustSaved(3))
                     {
-                        cancel = SaveController(3);
-                        if (!cancel)
+                        if (!SaveController(3))
                         {
                             e.Cancel = true;
                             return;
@@ -2435,7 +2425,7 @@ namespace ImageEditor
                 }
                 // Nulling the slot makes NewViewerIndex hand it out again and keeps the main-form
                 // close loop from asking about it.
-                Viewers[VWR.MyIndex] = null;
+                Viewers[viewer.MyIndex] = null;
                 // Once no window entry is enabled, no document is left open. DisableMenu then
                 // greys the document menus and resets ActiveViewer to -1.
                 if ((win4ToolStripMenuItem.Enabled) || (win3ToolStripMenuItem.Enabled) || (win2ToolStripMenuItem.Enabled) || (win1ToolStripMenuItem.Enabled))
@@ -2448,7 +2438,7 @@ namespace ImageEditor
                 }
                 // The closed slot's undo history is cleared, so a new document opened in the same
                 // slot starts empty.
-                myUndo.ClearHistory(VWR.MyIndex);
+                myUndo.ClearHistory(viewer.MyIndex);
                 MakeUnRedoButtons();
             }
         }
@@ -2484,14 +2474,14 @@ namespace ImageEditor
         /// Starts a new wait worker before a direct filter runs on the UI thread. FinModifyJob
         /// cancels it.
         /// </summary>
-        private void InitModiyJob()
+        private void InitModifyJob()
         {
             Application.DoEvents();
-            waitTrait = new BackgroundWorker();
-            waitTrait.DoWork -= new DoWorkEventHandler(wait_DoWork);
-            waitTrait.DoWork += new DoWorkEventHandler(wait_DoWork);
-            waitTrait.WorkerSupportsCancellation = true;
-            waitTrait.RunWorkerAsync();
+            waitWorker = new BackgroundWorker();
+            waitWorker.DoWork -= new DoWorkEventHandler(wait_DoWork);
+            waitWorker.DoWork += new DoWorkEventHandler(wait_DoWork);
+            waitWorker.WorkerSupportsCancellation = true;
+            waitWorker.RunWorkerAsync();
         }
         /// <summary>
         /// Common end step for every layer edit. It copies the selected layer's placement, lock and
@@ -2499,39 +2489,39 @@ namespace ImageEditor
         /// the history under Name. It must run while ActiveViewer still points at the document that
         /// was edited.
         /// </summary>
-        private void FinModifyJob(Bitmap bm,Bitmap bm1,String Name,Boolean skipTrait)
+        private void FinModifyJob(Bitmap bm,Bitmap bm1,String Name,Boolean skipWaitWorker)
         {
-            // skipTrait is true for dialog-driven edits, which never call InitModiyJob. Only the
-            // direct filters started a wait worker that needs cancelling here.
-            if ((!skipTrait)&&(waitTrait != null))waitTrait.CancelAsync();
-            ImageItem AController = new ImageItem();
+            // skipWaitWorker is true for dialog-driven edits, which never call InitModifyJob. Only
+            // the direct filters started a wait worker that needs cancelling here.
+            if ((!skipWaitWorker)&&(waitWorker != null))waitWorker.CancelAsync();
+            ImageItem historyItem = new ImageItem();
             ImageItem active = Viewers[ActiveViewer].GetSelectedLayer();
-            AController.LayerIndex = active.LayerIndex;
-            AController.Name = active.Name;
-            AController.Locked = active.Locked;
-            AController.Source_X = active.Source_X;
-            AController.Source_Y = active.Source_Y;
-            AController.Work_X = active.Work_X;
-            AController.Work_Y = active.Work_Y;
-            AController.Visible = active.Visible;
+            historyItem.LayerIndex = active.LayerIndex;
+            historyItem.Name = active.Name;
+            historyItem.Locked = active.Locked;
+            historyItem.Source_X = active.Source_X;
+            historyItem.Source_Y = active.Source_Y;
+            historyItem.Work_X = active.Work_X;
+            historyItem.Work_Y = active.Work_Y;
+            historyItem.Visible = active.Visible;
             // The history entry carries both bitmaps: SourceImage is the result (bm1) and
             // WorkImage is the layer image before the change (bm).
-            AController.SourceImage = bm1;
-            AController.WorkImage = bm;
-            AController.LayerIndex = active.LayerIndex;
+            historyItem.SourceImage = bm1;
+            historyItem.WorkImage = bm;
+            historyItem.LayerIndex = active.LayerIndex;
             Application.DoEvents();
             // The new image goes on the layer before the history entry is written, so the entry
             // describes a state the viewer already shows.
             Viewers[ActiveViewer].SetSelectedImage(bm1, true);
             Application.DoEvents();
-            Ixvolio.Windows.WindowInterface.HistoryHandler.SetHistory(Name, "ImageItem", AController);
+            Ixvolio.Windows.WindowInterface.HistoryHandler.SetHistory(Name, "ImageItem", historyItem);
 
         }
         private void FinModifyJob(Bitmap bm, Bitmap bm1, String Name)
         {
             FinModifyJob(bm, bm1, Name, false);
         }
-        private BackgroundWorker waitTrait = new BackgroundWorker();
+        private BackgroundWorker waitWorker = new BackgroundWorker();
         private Imaging.SDK.Dialogs.Wait waitWindow = null;
         /// <summary>
         /// Runs on the BackgroundWorker thread and polls for cancellation. The first pass only
@@ -2543,7 +2533,7 @@ namespace ImageEditor
         {
             // Stays false for the first pass of the loop, so window creation is held back by one
             // round of sleeping.
-            bool b = false;
+            bool slept = false;
             while (true)
             {
                 // Cancellation is checked before anything else on each pass, so a job that
@@ -2560,7 +2550,7 @@ namespace ImageEditor
                 }
                 if (waitWindow == null)
                 {
-                    if (b)
+                    if (slept)
                     {
                         waitWindow = new Imaging.SDK.Dialogs.Wait();
                         waitWindow.label1.Text = MsgProcessing;
@@ -2569,7 +2559,7 @@ namespace ImageEditor
                         
                     }
                     System.Threading.Thread.Sleep(100);
-                    b = true;
+                    slept = true;
                     
                 }
                 else
@@ -2645,12 +2635,12 @@ namespace ImageEditor
         }
 
         /// <summary>
-        /// Direct filters run on the UI thread between InitModiyJob and FinModifyJob, with the wait
+        /// Direct filters run on the UI thread between InitModifyJob and FinModifyJob, with the wait
         /// window showing only if they run longer than about 105 ms.
         /// </summary>
         private void grayscaleToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _ConvertToGrayscale.ConvertToGrayscale((Bitmap)img1); 
             FinModifyJob(img1, img2, "_grayscale");
@@ -2674,7 +2664,7 @@ namespace ImageEditor
 
         private void sepiaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _Sepia.Sepia((Bitmap)img1);
             FinModifyJob(img1, img2, "_sepia");
@@ -2682,7 +2672,7 @@ namespace ImageEditor
 
         private void negativeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _Negative.Negativ((Bitmap)img1);
             FinModifyJob(img1, img2, "_negative");
@@ -2730,7 +2720,7 @@ namespace ImageEditor
         #region Layer 2
         private void flipHorizontalToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _Flip.Flip((Bitmap)img1, FlipTypes.Horizontally);
             FinModifyJob(img1, img2, "_flip_hor");
@@ -2738,7 +2728,7 @@ namespace ImageEditor
 
         private void flipVerticalToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _Flip.Flip((Bitmap)img1, FlipTypes.Vertically);
             FinModifyJob(img1, img2, "_flip_ver");
@@ -2746,7 +2736,7 @@ namespace ImageEditor
 
         private void rotate90ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _Rotate.Rotate((Bitmap)img1, RotateTypes.Rotate90);
             FinModifyJob(img1, img2, "_rotate90");
@@ -2754,7 +2744,7 @@ namespace ImageEditor
 
         private void rotate180ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _Rotate.Rotate((Bitmap)img1, RotateTypes.Rotate180);
             FinModifyJob(img1, img2, "_rotate180");
@@ -2762,7 +2752,7 @@ namespace ImageEditor
 
         private void rotate270ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InitModiyJob();
+            InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
             Bitmap img2 = _Rotate.Rotate((Bitmap)img1, RotateTypes.Rotate270);
             FinModifyJob(img1, img2, "_rotate270");
@@ -3282,15 +3272,15 @@ namespace ImageEditor
                 // Pixels in the form's back colour become transparent on the layer bitmap before
                 // the crop.
                 img1.MakeTransparent(this.BackColor);
-                ImageItem idx = Viewers[ActiveViewer].GetSelectedLayer();
+                ImageItem layer = Viewers[ActiveViewer].GetSelectedLayer();
                 Rectangle selected = Viewers[ActiveViewer].SelectBox;
                 // Example: SelectBox (120,80,50,40) on a layer at (100,50) becomes (20,30,50,40)
                 // in the layer. The layer must be at least 70x70 for that area to fit.
-                selected.X =selected.X-idx.Source_X;
-                selected.Y = selected.Y - idx.Source_Y;
+                selected.X =selected.X-layer.Source_X;
+                selected.Y = selected.Y - layer.Source_Y;
                 // Hidden layers, selections under 10 px on a side and selections reaching outside
                 // the layer bitmap all end in the invalid-selection message.
-                success = idx.Visible; 
+                success = layer.Visible; 
                 if((selected.Width<10)||(selected.Height<10))success=false;
                 if((selected.X < 0)||(selected.Y<0))success=false;
                 if(img1.Width < selected.X+selected.Width)success=false;
@@ -3519,41 +3509,41 @@ namespace ImageEditor
                 if (Viewers[ActiveViewer].GetAllLayers().Count > 0)
                 {
                     CanvasChanged cc = new CanvasChanged();
-                    List<ImageItem> layer = Viewers[ActiveViewer].GetAllLayers();
+                    List<ImageItem> layers = Viewers[ActiveViewer].GetAllLayers();
                     Size canvas = Viewers[ActiveViewer].GetCanvas();
-                    Rectangle Border = new Rectangle(9999, 9999, 0, 0);
-                    for (int i = 0; i < layer.Count; i++)
+                    Rectangle bounds = new Rectangle(9999, 9999, 0, 0);
+                    for (int i = 0; i < layers.Count; i++)
                     {
-                        if (layer[i].Source_X < Border.X)
+                        if (layers[i].Source_X < bounds.X)
                         {
-                            Border.X = layer[i].Source_X;
+                            bounds.X = layers[i].Source_X;
                         }
-                        if (layer[i].Source_Y < Border.Y)
+                        if (layers[i].Source_Y < bounds.Y)
                         {
-                            Border.Y = layer[i].Source_Y;
+                            bounds.Y = layers[i].Source_Y;
                         }
-                        if ((layer[i].SourceImage.Width + layer[i].Source_X) > Border.Width)
+                        if ((layers[i].SourceImage.Width + layers[i].Source_X) > bounds.Width)
                         {
-                            Border.Width = layer[i].Source_X + layer[i].SourceImage.Width;
+                            bounds.Width = layers[i].Source_X + layers[i].SourceImage.Width;
                         }
-                        if ((layer[i].SourceImage.Height + layer[i].Source_Y) > Border.Height)
+                        if ((layers[i].SourceImage.Height + layers[i].Source_Y) > bounds.Height)
                         {
-                            Border.Height = layer[i].Source_Y + layer[i].SourceImage.Height;
+                            bounds.Height = layers[i].Source_Y + layers[i].SourceImage.Height;
                         }
                     }
                     int br,bb;
                     // The differences are negated to turn edges into per-side amounts. Example: a
                     // 200x200 canvas with a 250x100 layer at (-10,20) gives Left = 10, Right = 40,
                     // Top = -20 and Bottom = -80.
-                    br = (canvas.Width - Border.Width)*-1;
-                    bb = (canvas.Height - Border.Height)*-1;
+                    br = (canvas.Width - bounds.Width)*-1;
+                    bb = (canvas.Height - bounds.Height)*-1;
                     cc.Right = br;
                     cc.Bottom = bb;
-                    cc.Left = Border.X*-1;
-                    cc.Top = Border.Y*-1;
+                    cc.Left = bounds.X*-1;
+                    cc.Top = bounds.Y*-1;
                     // ChangeCanvas takes left, right, top and bottom in that order, as the 10 px
                     // item passes them. The same four values go into the history entry.
-                    Viewers[ActiveViewer].ChangeCanvas(Border.X*-1, br, Border.Y*-1, bb);
+                    Viewers[ActiveViewer].ChangeCanvas(bounds.X*-1, br, bounds.Y*-1, bb);
                     Ixvolio.Windows.WindowInterface.HistoryHandler.SetHistory("_CanvasChanged", "CanvasChanged", cc);
                 }
             }
