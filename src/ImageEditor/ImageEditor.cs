@@ -1763,7 +1763,7 @@ namespace ImageEditor
                     {
                         // The zoom that makes the width fit exactly. Example: canvas 1600x900 in
                         // an 800x600 box gives 100 / (1600 / 800) = 50.
-                        zoomh = (100.00d)/(((double)canvas.Width) / ((double)MyWidth));
+                        zoomh = (100.00d)/(((double)canvas.Width) / MyWidth);
                         // The height is checked at the truncated integer zoom. 900 * 50 / 100 =
                         // 450 fits in 600, so 50 is used. A 1000x1200 canvas gives 80 from the
                         // width, but 1200 * 80 / 100 = 960 does not fit, so the height ratio
@@ -1771,7 +1771,7 @@ namespace ImageEditor
                         if ((canvas.Height * (int)zoomh)/100 <= MyHeight)Viewers[ActiveViewer].SetZoom((int)zoomh);
                         else
                         {
-                            zoomh = (100.00d) / (((double)canvas.Height) / ((double)MyHeight));
+                            zoomh = (100.00d) / (((double)canvas.Height) / MyHeight);
                             Viewers[ActiveViewer].SetZoom((int)zoomh);
                         }
                     }
@@ -1782,11 +1782,11 @@ namespace ImageEditor
                 {
                     if ((canvas.Width > MyWidth) || (canvas.Height > MyHeight))
                     {
-                        zoomh = (100.00d) / (((double)canvas.Height) / ((double)MyHeight));
+                        zoomh = (100.00d) / (((double)canvas.Height) / MyHeight);
                         if ((canvas.Width * (int)zoomh)/100 <= MyWidth) Viewers[ActiveViewer].SetZoom((int)zoomh);
                         else
                         {
-                            zoomh = (100.00d) / (((double)canvas.Width) / ((double)MyWidth));
+                            zoomh = (100.00d) / (((double)canvas.Width) / MyWidth);
                             Viewers[ActiveViewer].SetZoom((int)zoomh);
                         }
                     }
@@ -2136,8 +2136,7 @@ namespace ImageEditor
             // The tab strip follows the Window-menu check, so new documents respect the user's
             // choice to show or hide tabs.
             toolStrip2.Visible = showtabsToolStripMenuItem.Checked;
-            EditModes myMode = EditModes.EditGraphics;
-            Viewers[ActiveViewer].EditMode = myMode;
+            Viewers[ActiveViewer].EditMode = EditModes.EditGraphics;
             myUndo.Init(ActiveViewer);
             myUndo.SetIndex(ActiveViewer);
         }
@@ -2508,7 +2507,6 @@ namespace ImageEditor
             // WorkImage is the layer image before the change (bm).
             historyItem.SourceImage = bm1;
             historyItem.WorkImage = bm;
-            historyItem.LayerIndex = active.LayerIndex;
             Application.DoEvents();
             // The new image goes on the layer before the history entry is written, so the entry
             // describes a state the viewer already shows.
@@ -2642,7 +2640,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _ConvertToGrayscale.ConvertToGrayscale((Bitmap)img1); 
+            Bitmap img2 = _ConvertToGrayscale.ConvertToGrayscale(img1); 
             FinModifyJob(img1, img2, "_grayscale");
         }
 
@@ -2666,7 +2664,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _Sepia.Sepia((Bitmap)img1);
+            Bitmap img2 = _Sepia.Sepia(img1);
             FinModifyJob(img1, img2, "_sepia");
         }
 
@@ -2674,7 +2672,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _Negative.Negativ((Bitmap)img1);
+            Bitmap img2 = _Negative.Negativ(img1);
             FinModifyJob(img1, img2, "_negative");
         }
 
@@ -2705,7 +2703,6 @@ namespace ImageEditor
                 ce.Y = imgList[i].Work_Y;
                 frmBW.Canvas.Add(ce);
             }
-            Imaging.SDK.Elements.ImageElement ie = new Imaging.SDK.Elements.ImageElement(img1);
             frmBW.CanvasSize = Viewers[ActiveViewer].GetCanvas();
             frmBW.LangFile = LangFile;
             frmBW.ShowDialog();
@@ -2722,7 +2719,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _Flip.Flip((Bitmap)img1, FlipTypes.Horizontally);
+            Bitmap img2 = _Flip.Flip(img1, FlipTypes.Horizontally);
             FinModifyJob(img1, img2, "_flip_hor");
         }
 
@@ -2730,7 +2727,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _Flip.Flip((Bitmap)img1, FlipTypes.Vertically);
+            Bitmap img2 = _Flip.Flip(img1, FlipTypes.Vertically);
             FinModifyJob(img1, img2, "_flip_ver");
         }
 
@@ -2738,7 +2735,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _Rotate.Rotate((Bitmap)img1, RotateTypes.Rotate90);
+            Bitmap img2 = _Rotate.Rotate(img1, RotateTypes.Rotate90);
             FinModifyJob(img1, img2, "_rotate90");
         }
 
@@ -2746,7 +2743,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _Rotate.Rotate((Bitmap)img1, RotateTypes.Rotate180);
+            Bitmap img2 = _Rotate.Rotate(img1, RotateTypes.Rotate180);
             FinModifyJob(img1, img2, "_rotate180");
         }
 
@@ -2754,7 +2751,7 @@ namespace ImageEditor
         {
             InitModifyJob();
             Bitmap img1 = (Bitmap)Viewers[ActiveViewer].GetSelectedImage();
-            Bitmap img2 = _Rotate.Rotate((Bitmap)img1, RotateTypes.Rotate270);
+            Bitmap img2 = _Rotate.Rotate(img1, RotateTypes.Rotate270);
             FinModifyJob(img1, img2, "_rotate270");
         }
         private void rotatemanuellToolStripMenuItem_Click(object sender, EventArgs e)
@@ -3025,22 +3022,20 @@ namespace ImageEditor
 
         private void toolStripButton9_Click(object sender, EventArgs e)
         {
-            EditModes mode = EditModes.EditGraphics;
             if (ActiveViewer == -1) return;
             if (Viewers[ActiveViewer] == null) return;
             UncheckModes();
-            Viewers[ActiveViewer].EditMode = mode;
+            Viewers[ActiveViewer].EditMode = EditModes.EditGraphics;
             toolStripButton9.Checked = true;
             toolStripButton1.Enabled = Ixvolio.Windows.WindowInterface.CanUndo;
         }
 
         private void toolStripButton11_Click(object sender, EventArgs e)
         {
-            EditModes mode = EditModes.Resize;
             if (ActiveViewer == -1) return;
             if (Viewers[ActiveViewer] == null) return;
             UncheckModes();
-            Viewers[ActiveViewer].EditMode = mode;
+            Viewers[ActiveViewer].EditMode = EditModes.Resize;
             toolStripButton11.Checked = true;
         }
         /// <summary>
@@ -3202,8 +3197,7 @@ namespace ImageEditor
                     Viewers[idx].FormClosing += new FormClosingEventHandler(ImageEditor_FormClosing);
                     Viewers[idx].IndexChanged -= new Viewer.IndexChangedHandler(ImageEditor_IndexChanged);
                     Viewers[idx].IndexChanged += new Viewer.IndexChangedHandler(ImageEditor_IndexChanged);
-                    EditModes mode = EditModes.EditGraphics;
-                    Viewers[ActiveViewer].EditMode = mode;
+                    Viewers[ActiveViewer].EditMode = EditModes.EditGraphics;
                     myUndo.Init(ActiveViewer);
                     myUndo.SetIndex(ActiveViewer);
                     toolStripButton9.PerformClick();
@@ -3236,11 +3230,10 @@ namespace ImageEditor
                 Application.DoEvents();
                 Bitmap bm = (Bitmap)Clipboard.GetImage();
                 Viewers[idx].AddLayer(bm, idx.ToString());
-                EditModes mode = EditModes.EditGraphics;
                 if (ActiveViewer == -1) return;
                 if (Viewers[ActiveViewer] == null) return;
                 UncheckModes();
-                Viewers[ActiveViewer].EditMode = mode;
+                Viewers[ActiveViewer].EditMode = EditModes.EditGraphics;
                 toolStripButton9.Checked = true;
                 toolStripButton1.Enabled = Ixvolio.Windows.WindowInterface.CanUndo;
                 toolStripButton3.Enabled = true;
@@ -3250,11 +3243,10 @@ namespace ImageEditor
         }
         private void toolStripButton12_Click(object sender, EventArgs e)
         {
-            EditModes mode = EditModes.RectangleSelection;
             if (ActiveViewer == -1) return;
             if (Viewers[ActiveViewer] == null) return;
             UncheckModes();
-            Viewers[ActiveViewer].EditMode = mode;
+            Viewers[ActiveViewer].EditMode = EditModes.RectangleSelection;
             toolStripButton12.Checked = true;
         }
         #endregion
@@ -3673,21 +3665,21 @@ namespace ImageEditor
                         by = frmBorderCut.Data.Pixel;
                         bh = img1.Height - (frmBorderCut.Data.Pixel * 2);
                     }
-                    if (((int)frmBorderCut.Data.RemoveType & (int)RemoveTypes.Left) == (int)RemoveTypes.Left)
+                    if ((frmBorderCut.Data.RemoveType & RemoveTypes.Left) == RemoveTypes.Left)
                     {
                         bx = frmBorderCut.Data.Pixel;
                         bw -= frmBorderCut.Data.Pixel;
                     }
-                    if (((int)frmBorderCut.Data.RemoveType & (int)RemoveTypes.Top) == (int)RemoveTypes.Top)
+                    if ((frmBorderCut.Data.RemoveType & RemoveTypes.Top) == RemoveTypes.Top)
                     {
                         by = frmBorderCut.Data.Pixel;
                         bh -= by;
                     }
-                    if (((int)frmBorderCut.Data.RemoveType & (int)RemoveTypes.Right) == (int)RemoveTypes.Right)
+                    if ((frmBorderCut.Data.RemoveType & RemoveTypes.Right) == RemoveTypes.Right)
                     {
                         bw -= frmBorderCut.Data.Pixel;
                     }
-                    if (((int)frmBorderCut.Data.RemoveType & (int)RemoveTypes.Bottom) == (int)RemoveTypes.Bottom)
+                    if ((frmBorderCut.Data.RemoveType & RemoveTypes.Bottom) == RemoveTypes.Bottom)
                     {
                         bh -= frmBorderCut.Data.Pixel;
                     }
@@ -3790,11 +3782,10 @@ namespace ImageEditor
 
         private void toolStripSplitButton1_ButtonClick_1(object sender, EventArgs e)
         {
-            EditModes mode = EditModes.Move;
             if (ActiveViewer == -1) return;
             if (Viewers[ActiveViewer] == null) return;
             UncheckModes();
-            Viewers[ActiveViewer].EditMode = mode;
+            Viewers[ActiveViewer].EditMode = EditModes.Move;
             toolStripSplitButton1.Checked = true;
         }
 
@@ -3839,7 +3830,6 @@ namespace ImageEditor
         private void imagealiginleftToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ImageMoved im = new ImageMoved();
-            Size canvas = Viewers[ActiveViewer].GetCanvas();
             int idx = Viewers[ActiveViewer].GetSelectedLayerIndex();
             ImageItem iti = Viewers[ActiveViewer].GetSelectedLayer();
             im.oldPos_X = iti.Source_X;
@@ -3858,7 +3848,6 @@ namespace ImageEditor
         private void imagealigntopToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ImageMoved im = new ImageMoved();
-            Size canvas = Viewers[ActiveViewer].GetCanvas();
             int idx = Viewers[ActiveViewer].GetSelectedLayerIndex();
             ImageItem iti = Viewers[ActiveViewer].GetSelectedLayer();
             im.oldPos_X = iti.Source_X;
