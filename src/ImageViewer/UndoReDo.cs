@@ -204,7 +204,7 @@ namespace ImageViewer
                     CanvasAdjusted ca = (CanvasAdjusted)step.Entry;
                     Point[] pos = undo ? new Point[] { ca.cPos_1, ca.cPos_2, ca.cPos_3, ca.cPos_4 }
                         : new Point[] { ca.nPos_1, ca.nPos_2, ca.nPos_3, ca.nPos_4 };
-                    for (int i = 0; i < Math.Min(4, v.GetLayerCount()); i++) v.MoveLayer(i, pos[i].X, pos[i].Y);
+                    for (int i = 0; i < Math.Min(pos.Length, v.GetLayerCount()); i++) v.MoveLayer(i, pos[i].X, pos[i].Y);
                     v.SetCanvas(undo ? ca.oCanvas : ca.nCanvas);
                     break;
             }
