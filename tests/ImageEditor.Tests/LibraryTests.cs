@@ -17,7 +17,7 @@ using Xunit;
 namespace ImageEditor.Tests
 {
     /// <summary>
-    /// Non-GUI tests of the library rules the editor's jobs rest on.
+    /// Non-GUI tests of the library rules the editor rests on.
     /// </summary>
     public class LibraryTests : IDisposable
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ImageEditor.Tests
 {
-    public class EditJobTests
+    public class EditMenuTests
     {
         [Fact]
         public void UndoAndRedoEveryKindOfChange()

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ImageEditor.Tests
 {
-    public class WindowHostJobTests
+    public class WindowHostTests
     {
         [Fact]
         public void DocumentsArrangeAndSwitchByMenuAndTab()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ImageEditor.Tests
 {
-    public class ImageJobTests
+    public class ImageMenuTests
     {
         // A document with a 4x2 layer, red at (0,0) and blue elsewhere.
         private static Viewer Open(ImageEditor ed, string dir)

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ImageEditor.Tests
 {
-    public class FileJobTests
+    public class FileMenuTests
     {
         [Fact]
         public void StartOpensImageFileIntoFirstDocument()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ImageEditor.Tests
 {
-    public class CanvasLayerJobTests
+    public class CanvasLayerMenuTests
     {
         // A 100x60 document with a 20x10 second layer at (5,5), selected.
         private static Viewer TwoLayers(ImageEditor ed, string dir)
